@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace Code.Blocks {
+  public class BlockLightManager : MonoBehaviour {
+    public float globalLightValue;
+  }
+}
