@@ -22,7 +22,7 @@ namespace Code.Blocks {
     [SerializeField, NotNull] TutorialBlocks _tutorialBlocks;
     public TutorialBlocks tutorialBlocks { get { return _tutorialBlocks; } }
 
-    [SerializeField, NotNull, CreateDerived] Assets.modules.code_events.Events.CodeEvent[] onTutorialComplete;
+    [SerializeField, NotNull, CreateDerived] CodeEvent[] onTutorialComplete;
     public static readonly ActiveInstanceTracker<MiningTutorial> instances = new ActiveInstanceTracker<MiningTutorial>();
 
     /// <summary>
